@@ -1,0 +1,63 @@
+/*
+ * Moves the camera each LateUpdate to a point behind and above a target. Heading and height each
+ * lag behind the target, and the camera then looks at it. Running in LateUpdate means the target
+ * has already moved this frame.
+ */
+using System;
+using UnityEngine;
+using Boo.Lang.Runtime;
+
+[Serializable]
+[AddComponentMenu("Camera-Control/Smooth Follow")]
+public class SmoothFollow : MonoBehaviour
+{
+	public Transform target;
+
+	public float distance;
+
+	/// <summary>
+	/// Static, so every instance shares one height and a change affects all of them. It is not
+	/// serialized, so only code sets it.
+	/// </summary>
+	[NonSerialized]
+	public static float height = 5f;
+
+	public float heightDamping;
+
+	public float rotationDamping;
+
+	public SmoothFollow()
+	{
+		distance = 10f;
+		heightDamping = 2f;
+		rotationDamping = 3f;
+	}
+
+	public virtual void LateUpdate()
+	{
+		// With no target, the camera is left where it is.
+		if (!(target != null))
+		{
+			return;
+		}
+		float y = target.eulerAngles.y;
+		float num = target.position.y + SmoothFollow.height;
+		float y2 = ((Component)this).transform.eulerAngles.y;
+		float y3 = ((Component)this).transform.position.y;
+		// Moves a fraction of the gap per frame: rotationDamping 3 at 0.02 s covers 6% of the
+		// angle. LerpAngle takes the short way across 360.
+		y2 = Mathf.LerpAngle(y2, y, rotationDamping * Time.deltaTime);
+		y3 = Mathf.Lerp(y3, num, heightDamping * Time.deltaTime);
+		// Only yaw is used, so the offset stays horizontal. The camera is put at the target,
+		// pushed back distance along that yaw, and then given the damped height.
+		Quaternion val = Quaternion.Euler(0f, y2, 0f);
+		((Component)this).transform.position = target.position;
+		((Component)this).transform.position = ((Component)this).transform.position - val * Vector3.forward * distance;
+		float num2 = y3;
+		Vector3 position = ((Component)this).transform.position;
+		position.y = num2;
+		Transform transform = ((Component)this).transform;
+		transform.position = position;
+		((Component)this).transform.LookAt(target);
+	}
+}

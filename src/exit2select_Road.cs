@@ -1,0 +1,16 @@
+using System;
+using UnityEngine;
+[Serializable]
+public class exit2select_Road : MonoBehaviour {
+
+	public void  Update (){
+		// GetKey fires every frame while held. The score resets before build index 31 loads.
+		if (Input.GetKey (KeyCode.Escape))
+		{
+			Score.minutes=0;
+			Score.seconds=0;
+			Application.LoadLevel(31);
+		}
+	}
+	public void  Main (){}
+}
