@@ -35,7 +35,7 @@ public class damagescript_dead : MonoBehaviour {
 				// Camera rect is in viewport fractions, so this makes that camera fill the whole
 				// screen.
 				GameObject.Find("Camera_upper_side").camera.rect=new Rect(0,0,1,1);
-				zobiejump_car = true;
+				damagescript.zobiejump_car = true;
 				Vector3 pos;
 				pos= (player.position);
 				Instantiate(myprefab,new Vector3(pos.x,pos.y,pos.z-3),Quaternion.Euler((float)(0),(float)(360),(float)(0)));
@@ -114,7 +114,7 @@ public class damagescript_dead : MonoBehaviour {
 				light1.light.enabled=true;
 				light2.light.enabled=true;
 				yield return new WaitForSeconds (5);
-				zobiejump_car=false;
+				damagescript.zobiejump_car=false;
 				Application.LoadLevel(Application.loadedLevel);
 				
 			}	
