@@ -17,7 +17,7 @@ public static class Engine
 {
 	public static float frameTime = 0.02f;
 	/// <summary>Game time played so far, scaled by Time.timeScale.</summary>
-	public static float time;
+	public static double time;
 
 	// The host's input for the next frame, cleared after it.
 	public static Touch[] touches = new Touch[0];
@@ -41,7 +41,7 @@ public static class Engine
 	{
 		public MonoBehaviour owner;
 		public IEnumerator body;
-		public float resumeAt;
+		public double resumeAt;
 	}
 
 	/// <summary>Back to an empty scene with no input, no record and the engine's defaults.</summary>
@@ -55,7 +55,7 @@ public static class Engine
 		PlayerPrefs.ints.Clear();
 		ClearInput();
 		frameTime = 0.02f;
-		time = 0f;
+		time = 0;
 		output = null;
 		Time.timeScale = 1f;
 		Application.loadedLevel = 0;
@@ -70,7 +70,7 @@ public static class Engine
 			if (Live(behaviour) && started.Add(behaviour)) Send(behaviour, "Start");
 		foreach (MonoBehaviour behaviour in Behaviours()) Send(behaviour, "Update");
 		foreach (Routine routine in coroutines.ToArray())
-			if (routine.resumeAt <= time && coroutines.Contains(routine)) Run(routine);
+			if (routine.resumeAt <= time + 1e-5 && coroutines.Contains(routine)) Run(routine);
 		foreach (MonoBehaviour behaviour in Behaviours()) Send(behaviour, "LateUpdate");
 		foreach (MonoBehaviour behaviour in Behaviours()) Send(behaviour, "OnGUI");
 		ClearInput();
@@ -103,7 +103,10 @@ public static class Engine
 			Run(new Routine { owner = (MonoBehaviour)component, body = body });
 	}
 
-	/// <summary>Runs a coroutine to its next yield; a WaitForSeconds resumes it once that much game time has passed.</summary>
+	/// <summary>
+	/// Runs a coroutine to its next yield; a WaitForSeconds resumes it once that much game time has
+	/// passed, with slack for float rounding, so that 0.3 s is 15 frames of 0.02 s.
+	/// </summary>
 	internal static void Run(Routine routine)
 	{
 		if (!routine.body.MoveNext() || !routine.owner.gameObject.activeSelf)

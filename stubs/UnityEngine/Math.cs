@@ -71,7 +71,7 @@ public struct Rect
 
 	public bool Contains(Vector2 point) => point.x >= x && point.x < x + width && point.y >= y && point.y < y + height;
 
-	public override string ToString() => $"({x:F0}, {y:F0}, {width:F0}, {height:F0})";
+	public override string ToString() => $"({x}, {y}, {width}, {height})";
 }
 
 /// <summary>Holds a System.Numerics matrix, which maps row vectors: v * m.</summary>
