@@ -77,8 +77,6 @@ public class Component : Object
 	public Transform transform => gameObject.transform;
 	public Rigidbody rigidbody => gameObject.GetComponent<Rigidbody>();
 	public AudioSource audio => gameObject.GetComponent<AudioSource>();
-	public Light light => gameObject.GetComponent<Light>();
-	public Camera camera => gameObject.GetComponent<Camera>();
 	public GUITexture guiTexture => gameObject.GetComponent<GUITexture>();
 }
 
