@@ -25,7 +25,7 @@ public sealed class Scene
 
 	public readonly GameObject car, hazard, light1, light2, upperCamera, spinner, shockwave, mainCamera;
 	public readonly WheelCollider[] wheels;
-	public readonly MonoBehaviour carScript, damage, follow, exit;
+	public readonly MonoBehaviour carScript, damage, follow;
 
 	public Scene(params string[] args)
 	{
@@ -74,7 +74,7 @@ public sealed class Scene
 		upperCamera.AddComponent<Camera>().rect = new Rect(0.7f, 0.7f, 0.3f, 0.3f);
 
 		new GameObject("Score").AddComponent<Score>();
-		exit = Add(new GameObject("Exit"), chosen[3]);
+		Add(new GameObject("Exit"), chosen[3]);
 		spinner = new GameObject("Spinner");
 		spinner.AddComponent<rotate>();
 		shockwave = new GameObject("Shockwave");
