@@ -79,16 +79,13 @@ public class HighBrakeCarController : MonoBehaviour
 
 	public virtual void Update()
 	{
+		moveCar = 0;
 		for (int i = 0; Input.touchCount > i; i++)
 		{
 			Touch touch = Input.GetTouch(i);
-			// Touches are handled in order and the last one wins, so a moving or ending touch
-			// later in the list resets moveCar to 0 in the same frame.
-			if (touch.phase != TouchPhase.Began && touch.phase != TouchPhase.Stationary)
-			{
-				moveCar = 0;
-			}
-			else
+			// Every touch still down counts, moving or not; when several touches hit buttons the
+			// last one this frame decides moveCar.
+			if (touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled)
 			{
 				if (((GUIElement)forwardControl).GetScreenRect().Contains(touch.position))
 				{
@@ -118,7 +115,7 @@ public class HighBrakeCarController : MonoBehaviour
 				}
 			}
 		}
-		// With no touches the loop never runs, so this is what stops drive on release.
+		// moveCar is reset before the loop, so this only repeats it when no touch is down.
 		if (Input.touchCount == 0)
 		{
 			moveCar = 0;

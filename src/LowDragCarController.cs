@@ -76,16 +76,13 @@ public class LowDragCarController : MonoBehaviour
 
 	public virtual void Update()
 	{
+		moveCar = 0;
 		for (int i = 0; Input.touchCount > i; i++)
 		{
 			Touch touch = Input.GetTouch(i);
-			// The last touch processed decides moveCar, so a non-pressing touch later in the list
-			// cancels a button press.
-			if (touch.phase != TouchPhase.Began && touch.phase != TouchPhase.Stationary)
-			{
-				moveCar = 0;
-			}
-			else
+			// Every touch still down counts, moving or not; the last button touch processed
+			// decides moveCar.
+			if (touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled)
 			{
 				if (((GUIElement)forwardControl).GetScreenRect().Contains(touch.position))
 				{
@@ -114,8 +111,7 @@ public class LowDragCarController : MonoBehaviour
 				}
 			}
 		}
-		// Releasing every finger zeroes moveCar, because the loop above does nothing without
-		// touches.
+		// Releasing every finger leaves moveCar at the 0 it is reset to before the loop.
 		if (Input.touchCount == 0)
 		{
 			moveCar = 0;

@@ -76,16 +76,13 @@ public class PlayerCar_Script : MonoBehaviour
 
 	public virtual void Update()
 	{
+		moveCar = 0;
 		for (int i = 0; Input.touchCount > i; i++)
 		{
 			Touch touch = Input.GetTouch(i);
-			// Later touches overwrite earlier ones, so a moving touch after a held button leaves
-			// moveCar at 0 for the frame.
-			if (touch.phase != TouchPhase.Began && touch.phase != TouchPhase.Stationary)
-			{
-				moveCar = 0;
-			}
-			else
+			// Every touch still down counts, moving or not; later button touches overwrite earlier
+			// ones.
+			if (touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled)
 			{
 				if (((GUIElement)forwardControl).GetScreenRect().Contains(touch.position))
 				{
@@ -114,7 +111,7 @@ public class PlayerCar_Script : MonoBehaviour
 				}
 			}
 		}
-		// No touches means the loop is skipped, so this clears drive when the screen is released.
+		// Drive is already cleared before the loop; this repeats it when the screen is released.
 		if (Input.touchCount == 0)
 		{
 			moveCar = 0;

@@ -88,9 +88,10 @@ public class rotatecar : MonoBehaviour {
 		if (!damagescript.zobiejump_car) {
 			// Touches are scanned in order, so when several touches hit buttons the last one this
 			// frame decides moveCar.
+			moveCar = 0;
 			for (int i = 0; i < Input.touchCount; i++) {
 			var touch = Input.GetTouch (i);
-				if (touch.phase == TouchPhase.Began || touch.phase == TouchPhase.Moved) {
+				if (touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled) {
 					if (forwardControl.GetScreenRect ().Contains (touch.position)) {
 						moveCar = 1;
 						FrontLeftWheel.brakeTorque = 0;
@@ -112,8 +113,7 @@ public class rotatecar : MonoBehaviour {
 						BackLeftWheel.brakeTorque = 0;
 						BackRightWheel.brakeTorque = 0;
 					}
-				} else
-					moveCar = 0;
+				}
 			}
 		}
 		if (Input.touchCount == 0)

@@ -64,6 +64,8 @@ public class JobTests : SceneTests
 		Assert.Equal(0.4f + pitchAdded, audio.pitch, 0.001);
 		Assert.Equal(12f / dragDivisor, body.drag, 0.001);
 		Assert.Equal(centerY, body.centerOfMass.y);
+		Frame(On(Scene.forwardRect, TouchPhase.Moved), Finger(170f, 120f, TouchPhase.Moved, 1));
+		Assert.Equal(50f, wheel.motorTorque);
 		Frame(On(Scene.brakeRect));
 		Assert.Equal(brake, wheel.brakeTorque);
 		Assert.Equal(0f, wheel.motorTorque);
@@ -79,6 +81,7 @@ public class JobTests : SceneTests
 		Scene scene = new Scene("rotatecar");
 		rotatecar car = (rotatecar)scene.carScript;
 		Frame(On(Scene.forwardRect));
+		Frame(On(Scene.forwardRect, TouchPhase.Stationary));
 		Assert.Equal(50f, scene.wheels[0].motorTorque);
 		// The wheel's rect is (6, 512, 256, 256) on the GUI, centred on (134, 128) in touch space.
 		Frame(Finger(134f, 228f));

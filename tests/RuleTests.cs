@@ -35,22 +35,15 @@ public class RuleTests : SceneTests
 		Assert.Equal(-50f, scene.wheels[3].motorTorque);
 	}
 
-	[Fact]
-	public void A_later_moving_touch_cancels_drive()
-	{
-		Scene scene = new Scene();
-		Frame(On(Scene.forwardRect), Finger(500f, 400f, TouchPhase.Moved, 1));
-		Assert.Equal(0f, scene.wheels[0].motorTorque);
-	}
-
 	[Theory]
-	[InlineData(TouchPhase.Moved, 50f)]
-	[InlineData(TouchPhase.Stationary, 0f)]
-	public void Rotatecar_buttons_take_began_or_moved_touches(TouchPhase phase, float torque)
+	[InlineData("PlayerCar_Script")]
+	[InlineData("rotatecar")]
+	public void Lifting_the_button_finger_stops_drive_while_another_finger_stays(string script)
 	{
-		Scene scene = new Scene("rotatecar");
-		Frame(On(Scene.forwardRect, phase));
-		Assert.Equal(torque, scene.wheels[0].motorTorque);
+		Scene scene = new Scene(script);
+		Frame(On(Scene.forwardRect), Finger(500f, 400f, TouchPhase.Moved, 1));
+		Frame(On(Scene.forwardRect, TouchPhase.Ended), Finger(500f, 400f, TouchPhase.Stationary, 1));
+		Assert.Equal(0f, scene.wheels[0].motorTorque);
 	}
 
 	[Theory]
