@@ -118,6 +118,8 @@ public class damagescript : MonoBehaviour {
 		if(GUI.Button(camPos, btnTexture,GUIStyle.none))
 		{ 
 			// On means the low camera at height 5; each click switches between heights 5 and 15.
+			// The height is static and outlasts a level reload, so On is taken from it first.
+			On=SmoothFollow.height!=15;
 			if (On)
 			{   
                 Debug.Log("okkk");

@@ -130,6 +130,8 @@ public class damagescript_dead : MonoBehaviour {
 		if(GUI.Button(new Rect(10,10,50,50), btnTexture))
 		{ 
 			// Only SmoothFollow's height is switched here, between 5 and 15.
+			// The height is static and outlasts a level reload, so On is taken from it first.
+			On=SmoothFollow.height!=15;
 			if (On)
 			{   Debug.Log("Clicked the button with an image");
 				SmoothFollow.height=15;
