@@ -5,7 +5,6 @@
  */
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [Serializable]
 [AddComponentMenu("Camera-Control/Smooth Follow")]
