@@ -66,11 +66,9 @@ public class HighBrakeCarController : MonoBehaviour
 
 	public virtual void Start()
 	{
-		int num = 1;
-		Vector3 val = ((Component)this).rigidbody.centerOfMass;
-		val.y = (float)num;
-		Rigidbody rigidbody = ((Component)this).rigidbody;
-		rigidbody.centerOfMass = val;
+		Vector3 centerOfMass = rigidbody.centerOfMass;
+		centerOfMass.y = 1f;
+		rigidbody.centerOfMass = centerOfMass;
 		// With no saved preference this is 0, which selects joystick steering.
 		control = PlayerPrefs.GetInt("Controls", 0);
 	}
@@ -85,7 +83,7 @@ public class HighBrakeCarController : MonoBehaviour
 			// last one this frame decides moveCar.
 			if (touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled)
 			{
-				if (((GUIElement)forwardControl).GetScreenRect().Contains(touch.position))
+				if (forwardControl.GetScreenRect().Contains(touch.position))
 				{
 					moveCar = 1;
 					FrontLeftWheel.brakeTorque = 0f;
@@ -95,7 +93,7 @@ public class HighBrakeCarController : MonoBehaviour
 				}
 				// The 60 brake torque stays after the finger lifts; only a forward or reverse
 				// press clears it.
-				if (((GUIElement)brakeControl).GetScreenRect().Contains(touch.position))
+				if (brakeControl.GetScreenRect().Contains(touch.position))
 				{
 					moveCar = 0;
 					FrontLeftWheel.brakeTorque = 60f;
@@ -103,7 +101,7 @@ public class HighBrakeCarController : MonoBehaviour
 					BackLeftWheel.brakeTorque = 60f;
 					BackRightWheel.brakeTorque = 60f;
 				}
-				if (((GUIElement)reverseControl).GetScreenRect().Contains(touch.position))
+				if (reverseControl.GetScreenRect().Contains(touch.position))
 				{
 					moveCar = -1;
 					FrontLeftWheel.brakeTorque = 0f;
@@ -118,23 +116,23 @@ public class HighBrakeCarController : MonoBehaviour
 		{
 			moveCar = 0;
 		}
-		((Component)this).rigidbody.drag = ((Component)this).rigidbody.velocity.magnitude / 3f;
+		rigidbody.drag = rigidbody.velocity.magnitude / 3f;
 		// Wheels averaging 50 rpm in a gear of ratio 4 give 200, which reaches MaxEngineRPM and
 		// triggers an upshift.
 		EngineRPM = (FrontLeftWheel.rpm + FrontRightWheel.rpm + BackRightWheel.rpm + BackLeftWheel.rpm) / 4f * GearRatio[CurrentGear];
 		ShiftGears();
-		((Component)this).audio.pitch = Mathf.Abs(EngineRPM / MaxEngineRPM) + 0.2f;
+		audio.pitch = Mathf.Abs(EngineRPM / MaxEngineRPM) + 0.2f;
 		// Pitch is |EngineRPM / MaxEngineRPM| + 0.2, so 100 rpm gives 0.7. Abs lets reverse raise
 		// it too, and only the top is capped.
-		if (((Component)this).audio.pitch > 1.2f)
+		if (audio.pitch > 1.2f)
 		{
-			((Component)this).audio.pitch = 1.2f;
+			audio.pitch = 1.2f;
 		}
 		// 200 torque at ratio 4 gives 50 per wheel. A moveCar of 0 cuts drive and -1 reverses it.
-		FrontLeftWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * (float)moveCar;
-		FrontRightWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * (float)moveCar;
-		BackRightWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * (float)moveCar;
-		BackLeftWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * (float)moveCar;
+		FrontLeftWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * moveCar;
+		FrontRightWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * moveCar;
+		BackRightWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * moveCar;
+		BackLeftWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * moveCar;
 		if (control == 0)
 		{
 			FrontLeftWheel.steerAngle = 30f * Joystick.position.x;

@@ -14,7 +14,7 @@ public class Joystick : MonoBehaviour
 
 	public virtual void Update()
 	{
-		Rect rect = ((Component)this).guiTexture.GetScreenRect();
+		Rect rect = guiTexture.GetScreenRect();
 		position = Vector2.zero;
 		foreach (Touch touch in Input.touches)
 		{

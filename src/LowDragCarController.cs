@@ -64,11 +64,9 @@ public class LowDragCarController : MonoBehaviour
 
 	public virtual void Start()
 	{
-		float num = -1.5f;
-		Vector3 val = ((Component)this).rigidbody.centerOfMass;
-		val.y = num;
-		Rigidbody rigidbody = ((Component)this).rigidbody;
-		rigidbody.centerOfMass = val;
+		Vector3 centerOfMass = rigidbody.centerOfMass;
+		centerOfMass.y = -1.5f;
+		rigidbody.centerOfMass = centerOfMass;
 		control = PlayerPrefs.GetInt("Controls", 0);
 	}
 
@@ -82,7 +80,7 @@ public class LowDragCarController : MonoBehaviour
 			// decides moveCar.
 			if (touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled)
 			{
-				if (((GUIElement)forwardControl).GetScreenRect().Contains(touch.position))
+				if (forwardControl.GetScreenRect().Contains(touch.position))
 				{
 					moveCar = 1;
 					FrontLeftWheel.brakeTorque = 0f;
@@ -91,7 +89,7 @@ public class LowDragCarController : MonoBehaviour
 					BackRightWheel.brakeTorque = 0f;
 				}
 				// Brake torque of 30 persists after release until forward or reverse is touched.
-				if (((GUIElement)brakeControl).GetScreenRect().Contains(touch.position))
+				if (brakeControl.GetScreenRect().Contains(touch.position))
 				{
 					moveCar = 0;
 					FrontLeftWheel.brakeTorque = 30f;
@@ -99,7 +97,7 @@ public class LowDragCarController : MonoBehaviour
 					BackLeftWheel.brakeTorque = 30f;
 					BackRightWheel.brakeTorque = 30f;
 				}
-				if (((GUIElement)reverseControl).GetScreenRect().Contains(touch.position))
+				if (reverseControl.GetScreenRect().Contains(touch.position))
 				{
 					moveCar = -1;
 					FrontLeftWheel.brakeTorque = 0f;
@@ -114,22 +112,22 @@ public class LowDragCarController : MonoBehaviour
 		{
 			moveCar = 0;
 		}
-		((Component)this).rigidbody.drag = ((Component)this).rigidbody.velocity.magnitude / 4f;
+		rigidbody.drag = rigidbody.velocity.magnitude / 4f;
 		// The four-wheel average rpm times the gear ratio. For example, 40 rpm at ratio 2 gives
 		// 80, at or under MinEngineRPM, so a downshift is tried.
 		EngineRPM = (FrontLeftWheel.rpm + FrontRightWheel.rpm + BackRightWheel.rpm + BackLeftWheel.rpm) / 4f * GearRatio[CurrentGear];
 		ShiftGears();
-		((Component)this).audio.pitch = Mathf.Abs(EngineRPM / MaxEngineRPM) + 0.4f;
+		audio.pitch = Mathf.Abs(EngineRPM / MaxEngineRPM) + 0.4f;
 		// Pitch is |EngineRPM / MaxEngineRPM| + 0.4, capped at 1.5; 200 rpm would give 1.4.
-		if (((Component)this).audio.pitch > 1.5f)
+		if (audio.pitch > 1.5f)
 		{
-			((Component)this).audio.pitch = 1.5f;
+			audio.pitch = 1.5f;
 		}
 		// Torque falls as the ratio rises: 200 / 2 = 100 per wheel, signed by moveCar.
-		FrontLeftWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * (float)moveCar;
-		FrontRightWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * (float)moveCar;
-		BackRightWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * (float)moveCar;
-		BackLeftWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * (float)moveCar;
+		FrontLeftWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * moveCar;
+		FrontRightWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * moveCar;
+		BackRightWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * moveCar;
+		BackLeftWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * moveCar;
 		if (control == 0)
 		{
 			FrontLeftWheel.steerAngle = 35f * Joystick.position.x;

@@ -64,11 +64,9 @@ public class PlayerCar_Script : MonoBehaviour
 
 	public virtual void Start()
 	{
-		float num = -0.75f;
-		Vector3 val = ((Component)this).rigidbody.centerOfMass;
-		val.y = num;
-		Rigidbody rigidbody = ((Component)this).rigidbody;
-		rigidbody.centerOfMass = val;
+		Vector3 centerOfMass = rigidbody.centerOfMass;
+		centerOfMass.y = -0.75f;
+		rigidbody.centerOfMass = centerOfMass;
 		control = PlayerPrefs.GetInt("Controls", 0);
 	}
 
@@ -82,7 +80,7 @@ public class PlayerCar_Script : MonoBehaviour
 			// ones.
 			if (touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled)
 			{
-				if (((GUIElement)forwardControl).GetScreenRect().Contains(touch.position))
+				if (forwardControl.GetScreenRect().Contains(touch.position))
 				{
 					moveCar = 1;
 					FrontLeftWheel.brakeTorque = 0f;
@@ -91,7 +89,7 @@ public class PlayerCar_Script : MonoBehaviour
 					BackRightWheel.brakeTorque = 0f;
 				}
 				// Brakes hold at 60 until a forward or reverse touch zeroes them.
-				if (((GUIElement)brakeControl).GetScreenRect().Contains(touch.position))
+				if (brakeControl.GetScreenRect().Contains(touch.position))
 				{
 					moveCar = 0;
 					FrontLeftWheel.brakeTorque = 60f;
@@ -99,7 +97,7 @@ public class PlayerCar_Script : MonoBehaviour
 					BackLeftWheel.brakeTorque = 60f;
 					BackRightWheel.brakeTorque = 60f;
 				}
-				if (((GUIElement)reverseControl).GetScreenRect().Contains(touch.position))
+				if (reverseControl.GetScreenRect().Contains(touch.position))
 				{
 					moveCar = -1;
 					FrontLeftWheel.brakeTorque = 0f;
@@ -114,22 +112,22 @@ public class PlayerCar_Script : MonoBehaviour
 		{
 			moveCar = 0;
 		}
-		((Component)this).rigidbody.drag = ((Component)this).rigidbody.velocity.magnitude / 3f;
+		rigidbody.drag = rigidbody.velocity.magnitude / 3f;
 		// The average wheel rpm times the ratio. For example, 50 rpm at ratio 4 gives 200 and
 		// triggers an upshift.
 		EngineRPM = (FrontLeftWheel.rpm + FrontRightWheel.rpm + BackRightWheel.rpm + BackLeftWheel.rpm) / 4f * GearRatio[CurrentGear];
 		ShiftGears();
-		((Component)this).audio.pitch = Mathf.Abs(EngineRPM / MaxEngineRPM) + 0.5f;
+		audio.pitch = Mathf.Abs(EngineRPM / MaxEngineRPM) + 0.5f;
 		// Pitch is |EngineRPM / MaxEngineRPM| + 0.5, capped at 2; 300 rpm would give 2.0.
-		if (((Component)this).audio.pitch > 2f)
+		if (audio.pitch > 2f)
 		{
-			((Component)this).audio.pitch = 2f;
+			audio.pitch = 2f;
 		}
 		// 200 / ratio, signed by moveCar. Ratio 4 forward gives 50.
-		FrontLeftWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * (float)moveCar;
-		FrontRightWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * (float)moveCar;
-		BackRightWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * (float)moveCar;
-		BackLeftWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * (float)moveCar;
+		FrontLeftWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * moveCar;
+		FrontRightWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * moveCar;
+		BackRightWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * moveCar;
+		BackLeftWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * moveCar;
 		if (control == 0)
 		{
 			// A joystick x of 0.5 gives 15 degrees, with no clamp.

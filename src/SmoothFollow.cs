@@ -35,14 +35,14 @@ public class SmoothFollow : MonoBehaviour
 	public virtual void LateUpdate()
 	{
 		// With no target, the camera is left where it is.
-		if (!(target != null))
+		if (target == null)
 		{
 			return;
 		}
 		float y = target.eulerAngles.y;
 		float num = target.position.y + SmoothFollow.height;
-		float y2 = ((Component)this).transform.eulerAngles.y;
-		float y3 = ((Component)this).transform.position.y;
+		float y2 = transform.eulerAngles.y;
+		float y3 = transform.position.y;
 		// Moves a fraction of the gap per frame: rotationDamping 3 at 0.02 s covers 6% of the
 		// angle. LerpAngle takes the short way across 360.
 		y2 = Mathf.LerpAngle(y2, y, rotationDamping * Time.deltaTime);
@@ -50,13 +50,11 @@ public class SmoothFollow : MonoBehaviour
 		// Only yaw is used, so the offset stays horizontal. The camera is put at the target,
 		// pushed back distance along that yaw, and then given the damped height.
 		Quaternion val = Quaternion.Euler(0f, y2, 0f);
-		((Component)this).transform.position = target.position;
-		((Component)this).transform.position = ((Component)this).transform.position - val * Vector3.forward * distance;
-		float num2 = y3;
-		Vector3 position = ((Component)this).transform.position;
-		position.y = num2;
-		Transform transform = ((Component)this).transform;
+		transform.position = target.position;
+		transform.position = transform.position - val * Vector3.forward * distance;
+		Vector3 position = transform.position;
+		position.y = y3;
 		transform.position = position;
-		((Component)this).transform.LookAt(target);
+		transform.LookAt(target);
 	}
 }

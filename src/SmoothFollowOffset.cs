@@ -34,27 +34,25 @@ public class SmoothFollowOffset : MonoBehaviour
 	public virtual void LateUpdate()
 	{
 		// A null target leaves the camera unmoved.
-		if (!(target != null))
+		if (target == null)
 		{
 			return;
 		}
 		float y = target.eulerAngles.y;
-		float num = target.position.y + (float)height1;
-		float y2 = ((Component)this).transform.eulerAngles.y;
-		float y3 = ((Component)this).transform.position.y;
+		float num = target.position.y + height1;
+		float y2 = transform.eulerAngles.y;
+		float y3 = transform.position.y;
 		y2 = Mathf.LerpAngle(y2, y, rotationDamping * Time.deltaTime);
 		// heightDamping 2 at 0.02 s closes 4% of the height gap each frame.
 		y3 = Mathf.Lerp(y3, num, heightDamping * Time.deltaTime);
 		// Yaw alone builds the offset: the camera sits distance back along it, is lifted to the
 		// damped height, and then looks at the target.
 		Quaternion val = Quaternion.Euler(0f, y2, 0f);
-		((Component)this).transform.position = target.position;
-		((Component)this).transform.position = ((Component)this).transform.position - val * Vector3.forward * distance;
-		float num2 = y3;
-		Vector3 position = ((Component)this).transform.position;
-		position.y = num2;
-		Transform transform = ((Component)this).transform;
+		transform.position = target.position;
+		transform.position = transform.position - val * Vector3.forward * distance;
+		Vector3 position = transform.position;
+		position.y = y3;
 		transform.position = position;
-		((Component)this).transform.LookAt(target);
+		transform.LookAt(target);
 	}
 }

@@ -18,18 +18,18 @@ public class damagescript : MonoBehaviour {
 	public Texture btnTexture;
 	private Texture health1;
 	public Texture menu;
-	private Rect menuPos=new Rect((float)(815),(float)(5),(float)(150),(float)(70));
-	private Rect camPos=new Rect((float)(730),(float)(7),(float)(70),(float)(70));
-	private Rect carPos=new Rect((float)(5),(float)(5),(float)(60),(float)(60));
+	private Rect menuPos=new Rect(815,5,150,70);
+	private Rect camPos=new Rect(730,7,70,70);
+	private Rect carPos=new Rect(5,5,60,60);
 	//for pause
 	public Texture2D pauseBG;
 	public Texture2D menuText;
 	public Texture2D replayText;
 	public Texture2D resumeText;
-	private Rect posBG=new Rect((float)(215),(float)(150),(float)(600),(float)(400));
-	private Rect posReplay=new Rect((float)(250),(float)(300),(float)(150),(float)(150));
-	private Rect posPauseMenu=new Rect((float)(425),(float)(300),(float)(150),(float)(150));
-	private Rect posResume=new Rect((float)(600),(float)(300),(float)(150),(float)(150));
+	private Rect posBG=new Rect(215,150,600,400);
+	private Rect posReplay=new Rect(250,300,150,150);
+	private Rect posPauseMenu=new Rect(425,300,150,150);
+	private Rect posResume=new Rect(600,300,150,150);
 	public bool pause;
 
 	public void  Start (){
@@ -49,7 +49,7 @@ public class damagescript : MonoBehaviour {
 	/// the game.
 	/// </summary>
 	public IEnumerator  OnCollisionEnter ( Collision  collision  ){
-		if (collision.gameObject.gameObject.tag=="Damage")
+		if (collision.gameObject.tag=="Damage")
 		{
 			audio.PlayOneShot (sound1);
 			health-=1;
@@ -59,10 +59,9 @@ public class damagescript : MonoBehaviour {
 			{
 				audio.Play ();
 				zobiejump_car = true;
-				Vector3 pos;
-				pos= (player.position);
-				Instantiate(myprefab,new Vector3(pos.x+1.5f,pos.y,pos.z-3),Quaternion.Euler((float)(0),(float)(360),(float)(0)));
-				Instantiate(myprefab1,new Vector3(pos.x+2.5f,pos.y,pos.z-3),Quaternion.Euler((float)(0),(float)(360),(float)(0)));
+				Vector3 pos=player.position;
+				Instantiate(myprefab,new Vector3(pos.x+1.5f,pos.y,pos.z-3),Quaternion.Euler(0,360,0));
+				Instantiate(myprefab1,new Vector3(pos.x+2.5f,pos.y,pos.z-3),Quaternion.Euler(0,360,0));
 				// Ten off/on cycles of 0.6 s each, so the level reloads about 6 s after the last
 				// hit. WaitForSeconds uses scaled time, so pausing stalls the flashing.
 				for (int i = 0; i < 10; i++) {
@@ -94,8 +93,7 @@ public class damagescript : MonoBehaviour {
 				// timeScale is global and outlives a level load, so every way out of pause sets it
 				// back to 1 first.
 				Time.timeScale=1;
-				int levelToLoad=Application.loadedLevel;
-				Application.LoadLevel(levelToLoad);
+				Application.LoadLevel(Application.loadedLevel);
 			
 			}
 

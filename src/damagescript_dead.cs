@@ -26,7 +26,7 @@ public class damagescript_dead : MonoBehaviour {
 	/// Runs as a coroutine. The sound plays on every damaging hit, not only the last.
 	/// </summary>
 	public IEnumerator  OnCollisionEnter ( Collision  collision  ){
-		if (collision.gameObject.gameObject.tag=="Damage")
+		if (collision.gameObject.tag=="Damage")
 		{
 			health-=1;
 			audio.Play ();
@@ -36,10 +36,9 @@ public class damagescript_dead : MonoBehaviour {
 				// screen.
 				GameObject.Find("Camera_upper_side").camera.rect=new Rect(0,0,1,1);
 				damagescript.zobiejump_car = true;
-				Vector3 pos;
-				pos= (player.position);
-				Instantiate(myprefab,new Vector3(pos.x,pos.y,pos.z-3),Quaternion.Euler((float)(0),(float)(360),(float)(0)));
-				Instantiate(myprefab1,new Vector3(pos.x+1,pos.y,pos.z-3),Quaternion.Euler((float)(0),(float)(360),(float)(0)));
+				Vector3 pos=player.position;
+				Instantiate(myprefab,new Vector3(pos.x,pos.y,pos.z-3),Quaternion.Euler(0,360,0));
+				Instantiate(myprefab1,new Vector3(pos.x+1,pos.y,pos.z-3),Quaternion.Euler(0,360,0));
 				// Twelve off/on pairs at 0.3 s steps, then a 5 s hold. With the 0.2 s delay, the
 				// reload comes about 12.1 s after the last hit.
 				light1.light.enabled=false;

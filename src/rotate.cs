@@ -13,6 +13,6 @@ public class rotate : MonoBehaviour
 
 	public virtual void Update()
 	{
-		((Component)this).transform.Rotate(Vector3.up, 7f * Time.deltaTime);
+		transform.Rotate(Vector3.up, 7f * Time.deltaTime);
 	}
 }

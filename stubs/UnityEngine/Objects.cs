@@ -40,7 +40,6 @@ public sealed class GameObject : Object
 	}
 
 	public bool activeSelf { get; private set; } = true;
-	public GameObject gameObject => this;
 	public Light light => GetComponent<Light>();
 	public Camera camera => GetComponent<Camera>();
 
