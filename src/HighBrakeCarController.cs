@@ -165,32 +165,32 @@ public class HighBrakeCarController : MonoBehaviour
 	{
 		if (EngineRPM >= MaxEngineRPM)
 		{
-			int currentGear = CurrentGear;
-			for (int num = 0; num < GearRatio.Length; num++)
+			int appropriateGear = CurrentGear;
+			for (int i = 0; i < GearRatio.Length; i++)
 			{
-				if (FrontLeftWheel.rpm * GearRatio[num] < MaxEngineRPM)
+				if (FrontLeftWheel.rpm * GearRatio[i] < MaxEngineRPM)
 				{
-					currentGear = num;
+					appropriateGear = i;
 					break;
 				}
 			}
-			CurrentGear = currentGear;
+			CurrentGear = appropriateGear;
 		}
 		if (EngineRPM <= MinEngineRPM)
 		{
-			int currentGear2 = CurrentGear;
+			int appropriateGear = CurrentGear;
 			// Scans from the top gear for the first one above MinEngineRPM. At 30 rpm it rejects
 			// 30 and 60 and picks gear 0 (120). Negative reverse rpm never passes, so the gear
 			// stays.
-			for (int num2 = GearRatio.Length - 1; num2 >= 0; num2--)
+			for (int j = GearRatio.Length - 1; j >= 0; j--)
 			{
-				if (FrontLeftWheel.rpm * GearRatio[num2] > MinEngineRPM)
+				if (FrontLeftWheel.rpm * GearRatio[j] > MinEngineRPM)
 				{
-					currentGear2 = num2;
+					appropriateGear = j;
 					break;
 				}
 			}
-			CurrentGear = currentGear2;
+			CurrentGear = appropriateGear;
 		}
 	}
 }

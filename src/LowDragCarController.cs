@@ -160,29 +160,29 @@ public class LowDragCarController : MonoBehaviour
 	{
 		if (EngineRPM >= MaxEngineRPM)
 		{
-			int currentGear = CurrentGear;
-			for (int num = 0; num < GearRatio.Length; num++)
+			int appropriateGear = CurrentGear;
+			for (int i = 0; i < GearRatio.Length; i++)
 			{
-				if (FrontLeftWheel.rpm * GearRatio[num] < MaxEngineRPM)
+				if (FrontLeftWheel.rpm * GearRatio[i] < MaxEngineRPM)
 				{
-					currentGear = num;
+					appropriateGear = i;
 					break;
 				}
 			}
-			CurrentGear = currentGear;
+			CurrentGear = appropriateGear;
 		}
 		if (EngineRPM <= MinEngineRPM)
 		{
-			int currentGear2 = CurrentGear;
-			for (int num2 = GearRatio.Length - 1; num2 >= 0; num2--)
+			int appropriateGear = CurrentGear;
+			for (int j = GearRatio.Length - 1; j >= 0; j--)
 			{
-				if (FrontLeftWheel.rpm * GearRatio[num2] > MinEngineRPM)
+				if (FrontLeftWheel.rpm * GearRatio[j] > MinEngineRPM)
 				{
-					currentGear2 = num2;
+					appropriateGear = j;
 					break;
 				}
 			}
-			CurrentGear = currentGear2;
+			CurrentGear = appropriateGear;
 		}
 	}
 }

@@ -39,21 +39,21 @@ public class SmoothFollow : MonoBehaviour
 		{
 			return;
 		}
-		float y = target.eulerAngles.y;
-		float num = target.position.y + SmoothFollow.height;
-		float y2 = transform.eulerAngles.y;
-		float y3 = transform.position.y;
+		float wantedYaw = target.eulerAngles.y;
+		float wantedHeight = target.position.y + SmoothFollow.height;
+		float currentYaw = transform.eulerAngles.y;
+		float currentHeight = transform.position.y;
 		// Moves a fraction of the gap per frame: rotationDamping 3 at 0.02 s covers 6% of the
 		// angle. LerpAngle takes the short way across 360.
-		y2 = Mathf.LerpAngle(y2, y, rotationDamping * Time.deltaTime);
-		y3 = Mathf.Lerp(y3, num, heightDamping * Time.deltaTime);
+		currentYaw = Mathf.LerpAngle(currentYaw, wantedYaw, rotationDamping * Time.deltaTime);
+		currentHeight = Mathf.Lerp(currentHeight, wantedHeight, heightDamping * Time.deltaTime);
 		// Only yaw is used, so the offset stays horizontal. The camera is put at the target,
 		// pushed back distance along that yaw, and then given the damped height.
-		Quaternion val = Quaternion.Euler(0f, y2, 0f);
+		Quaternion currentRotation = Quaternion.Euler(0f, currentYaw, 0f);
 		transform.position = target.position;
-		transform.position = transform.position - val * Vector3.forward * distance;
+		transform.position = transform.position - currentRotation * Vector3.forward * distance;
 		Vector3 position = transform.position;
-		position.y = y3;
+		position.y = currentHeight;
 		transform.position = position;
 		transform.LookAt(target);
 	}

@@ -38,20 +38,20 @@ public class SmoothFollowOffset : MonoBehaviour
 		{
 			return;
 		}
-		float y = target.eulerAngles.y;
-		float num = target.position.y + height1;
-		float y2 = transform.eulerAngles.y;
-		float y3 = transform.position.y;
-		y2 = Mathf.LerpAngle(y2, y, rotationDamping * Time.deltaTime);
+		float wantedYaw = target.eulerAngles.y;
+		float wantedHeight = target.position.y + height1;
+		float currentYaw = transform.eulerAngles.y;
+		float currentHeight = transform.position.y;
+		currentYaw = Mathf.LerpAngle(currentYaw, wantedYaw, rotationDamping * Time.deltaTime);
 		// heightDamping 2 at 0.02 s closes 4% of the height gap each frame.
-		y3 = Mathf.Lerp(y3, num, heightDamping * Time.deltaTime);
+		currentHeight = Mathf.Lerp(currentHeight, wantedHeight, heightDamping * Time.deltaTime);
 		// Yaw alone builds the offset: the camera sits distance back along it, is lifted to the
 		// damped height, and then looks at the target.
-		Quaternion val = Quaternion.Euler(0f, y2, 0f);
+		Quaternion currentRotation = Quaternion.Euler(0f, currentYaw, 0f);
 		transform.position = target.position;
-		transform.position = transform.position - val * Vector3.forward * distance;
+		transform.position = transform.position - currentRotation * Vector3.forward * distance;
 		Vector3 position = transform.position;
-		position.y = y3;
+		position.y = currentHeight;
 		transform.position = position;
 		transform.LookAt(target);
 	}

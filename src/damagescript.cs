@@ -16,7 +16,7 @@ public class damagescript : MonoBehaviour {
 	public Transform player;
 	public AudioClip sound1;
 	public Texture btnTexture;
-	private Texture health1;
+	private Texture healthIcon;
 	public Texture menu;
 	private Rect menuPos=new Rect(815,5,150,70);
 	private Rect camPos=new Rect(730,7,70,70);
@@ -41,7 +41,7 @@ public class damagescript : MonoBehaviour {
 		resumeText=(Texture2D)Resources.Load("GUI/play-button",typeof(Texture));
 		//end pause
 		btnTexture=(Texture)Resources.Load("GUI/camera",typeof(Texture));
-		health1=(Texture)Resources.Load("GUI/hit",typeof(Texture));
+		healthIcon=(Texture)Resources.Load("GUI/hit",typeof(Texture));
 	}
 
 	/// <summary>
@@ -148,13 +148,13 @@ public class damagescript : MonoBehaviour {
 	public void DrawHealth (){
 		Rect pos=carPos;
 		if (health <= 0) return;
-		GUI.DrawTexture(pos, health1);
+		GUI.DrawTexture(pos, healthIcon);
 		if (health == 1) return;
 		pos.x += pos.width + 10;
-		GUI.DrawTexture(pos, health1);
+		GUI.DrawTexture(pos, healthIcon);
 		if (health == 2) return;
 		pos.x += pos.width + 10;
-		GUI.DrawTexture(pos, health1);	
+		GUI.DrawTexture(pos, healthIcon);	
 		
 	}
 
