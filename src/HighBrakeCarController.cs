@@ -165,32 +165,32 @@ public class HighBrakeCarController : MonoBehaviour
 	{
 		if (EngineRPM >= MaxEngineRPM)
 		{
-			int appropriateGear = CurrentGear;
-			for (int i = 0; i < GearRatio.Length; i++)
+			int currentGear = CurrentGear;
+			for (int num = 0; num < GearRatio.Length; num++)
 			{
-				if (FrontLeftWheel.rpm * GearRatio[i] < MaxEngineRPM)
+				if (FrontLeftWheel.rpm * GearRatio[num] < MaxEngineRPM)
 				{
-					appropriateGear = i;
+					currentGear = num;
 					break;
 				}
 			}
-			CurrentGear = appropriateGear;
+			CurrentGear = currentGear;
 		}
 		if (EngineRPM <= MinEngineRPM)
 		{
-			int appropriateGear = CurrentGear;
+			int currentGear2 = CurrentGear;
 			// Scans from the top gear for the first one above MinEngineRPM. At 30 rpm it rejects
 			// 30 and 60 and picks gear 0 (120). Negative reverse rpm never passes, so the gear
 			// stays.
-			for (int j = GearRatio.Length - 1; j >= 0; j--)
+			for (int num2 = GearRatio.Length - 1; num2 >= 0; num2--)
 			{
-				if (FrontLeftWheel.rpm * GearRatio[j] > MinEngineRPM)
+				if (FrontLeftWheel.rpm * GearRatio[num2] > MinEngineRPM)
 				{
-					appropriateGear = j;
+					currentGear2 = num2;
 					break;
 				}
 			}
-			CurrentGear = appropriateGear;
+			CurrentGear = currentGear2;
 		}
 	}
 }

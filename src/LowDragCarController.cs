@@ -160,29 +160,29 @@ public class LowDragCarController : MonoBehaviour
 	{
 		if (EngineRPM >= MaxEngineRPM)
 		{
-			int appropriateGear = CurrentGear;
-			for (int i = 0; i < GearRatio.Length; i++)
+			int currentGear = CurrentGear;
+			for (int num = 0; num < GearRatio.Length; num++)
 			{
-				if (FrontLeftWheel.rpm * GearRatio[i] < MaxEngineRPM)
+				if (FrontLeftWheel.rpm * GearRatio[num] < MaxEngineRPM)
 				{
-					appropriateGear = i;
+					currentGear = num;
 					break;
 				}
 			}
-			CurrentGear = appropriateGear;
+			CurrentGear = currentGear;
 		}
 		if (EngineRPM <= MinEngineRPM)
 		{
-			int appropriateGear = CurrentGear;
-			for (int j = GearRatio.Length - 1; j >= 0; j--)
+			int currentGear2 = CurrentGear;
+			for (int num2 = GearRatio.Length - 1; num2 >= 0; num2--)
 			{
-				if (FrontLeftWheel.rpm * GearRatio[j] > MinEngineRPM)
+				if (FrontLeftWheel.rpm * GearRatio[num2] > MinEngineRPM)
 				{
-					appropriateGear = j;
+					currentGear2 = num2;
 					break;
 				}
 			}
-			CurrentGear = appropriateGear;
+			CurrentGear = currentGear2;
 		}
 	}
 }

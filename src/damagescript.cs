@@ -16,7 +16,7 @@ public class damagescript : MonoBehaviour {
 	public Transform player;
 	public AudioClip sound1;
 	public Texture btnTexture;
-	private Texture healthIcon;
+	private Texture health1;
 	public Texture menu;
 	private Rect menuPos=new Rect(815,5,150,70);
 	private Rect camPos=new Rect(730,7,70,70);
@@ -41,7 +41,7 @@ public class damagescript : MonoBehaviour {
 		resumeText=(Texture2D)Resources.Load("GUI/play-button",typeof(Texture));
 		//end pause
 		btnTexture=(Texture)Resources.Load("GUI/camera",typeof(Texture));
-		healthIcon=(Texture)Resources.Load("GUI/hit",typeof(Texture));
+		health1=(Texture)Resources.Load("GUI/hit",typeof(Texture));
 	}
 
 	/// <summary>
@@ -93,7 +93,8 @@ public class damagescript : MonoBehaviour {
 				// timeScale is global and outlives a level load, so every way out of pause sets it
 				// back to 1 first.
 				Time.timeScale=1;
-				Application.LoadLevel(Application.loadedLevel);
+				int levelToLoad=Application.loadedLevel;
+				Application.LoadLevel(levelToLoad);
 			
 			}
 
@@ -148,13 +149,13 @@ public class damagescript : MonoBehaviour {
 	public void DrawHealth (){
 		Rect pos=carPos;
 		if (health <= 0) return;
-		GUI.DrawTexture(pos, healthIcon);
+		GUI.DrawTexture(pos, health1);
 		if (health == 1) return;
 		pos.x += pos.width + 10;
-		GUI.DrawTexture(pos, healthIcon);
+		GUI.DrawTexture(pos, health1);
 		if (health == 2) return;
 		pos.x += pos.width + 10;
-		GUI.DrawTexture(pos, healthIcon);	
+		GUI.DrawTexture(pos, health1);	
 		
 	}
 

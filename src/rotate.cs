@@ -7,6 +7,10 @@ using UnityEngine;
 [Serializable]
 public class rotate : MonoBehaviour
 {
+	public rotate()
+	{
+	}
+
 	public virtual void Update()
 	{
 		transform.Rotate(Vector3.up, 7f * Time.deltaTime);
